@@ -4,6 +4,20 @@ using System.Reflection;
 /// <summary>Performs arithmetic operations on <see cref="Operand"/> instances.</summary>
 public partial class BinaryArithmetic
 {
+    /// <summary>Gets the type code an operation on two operands is carried out in.</summary>
+    /// <param name="left">Left operand.</param>
+    /// <param name="right">Right operand.</param>
+    /// <returns>
+    /// The wider of the two operands' type codes. <see cref="TypeCode"/>'s own order ranks them, so
+    /// a pointer outranks an Int32 and a float outranks every integer.
+    /// </returns>
+    private static TypeCode GetOperationTypeCode(Operand left, Operand right)
+    {
+        var leftCode = left.GetValueTypeCode();
+        var rightCode = right.GetValueTypeCode();
+        return leftCode > rightCode ? leftCode : rightCode;
+    }
+
     /// <summary>Evaluates a binary subtraction.</summary>
     /// <param name="left">Left operand.</param>
     /// <param name="right">Operand subtracted from <paramref name="left"/>.</param>
@@ -16,7 +30,7 @@ public partial class BinaryArithmetic
     /// <exception cref="OverflowException">
     /// The subtraction produced a value too large to be represented by the operand's type.
     /// </exception>
-    private unsafe Operand SubtractOperands(Operand left, Operand right, bool checkOverflow, bool isUnsigned)
+    public unsafe Operand SubtractOperands(Operand left, Operand right, bool checkOverflow, bool isUnsigned)
     {
         // This is kept in a local because the pointer cases compare each operand's own type code
         // against it.
@@ -193,7 +207,7 @@ public partial class BinaryArithmetic
     /// <exception cref="OverflowException">
     /// The multiplication produced a value too large to be represented by the operand's type.
     /// </exception>
-    private Operand MultiplyOperands(Operand left, Operand right, bool checkOverflow, bool isUnsigned)
+    public Operand MultiplyOperands(Operand left, Operand right, bool checkOverflow, bool isUnsigned)
     {
         // There is no UInt32 or UInt64 case, so pointer operands reach the default branch and are
         // rejected.
@@ -289,7 +303,7 @@ public partial class BinaryArithmetic
     /// <exception cref="InvalidOperationException">
     /// The operands do not have types for which division is defined.
     /// </exception>
-    private Operand DivideOperands(Operand left, Operand right, bool isUnsigned)
+    public Operand DivideOperands(Operand left, Operand right, bool isUnsigned)
     {
         // Division takes no overflow flag. A zero integer divisor throws DivideByZeroException in
         // each integer case below.
@@ -366,7 +380,7 @@ public partial class BinaryArithmetic
     /// <exception cref="InvalidOperationException">
     /// The operands do not have types for which remainder is defined.
     /// </exception>
-    private Operand RemainderOperands(Operand left, Operand right, bool isUnsigned)
+    public Operand RemainderOperands(Operand left, Operand right, bool isUnsigned)
     {
         // Unlike the other operations, only the left operand's type code chooses the width. The
         // right operand is converted to that width, and float types fall to the default branch.
