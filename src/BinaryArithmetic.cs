@@ -278,7 +278,7 @@ public partial class BinaryArithmetic
                     var rightValue = rightOperand.ToSingle(); //  Get the right expression's value.
                     float product = leftValue * rightValue;
 
-                    return new DoubleValue(product);
+                    return new SingleValue(product);
                 }
             case TypeCode.Double:
                 {

@@ -24,11 +24,12 @@ public unsafe class BinaryArithmeticTests
         Assert.Equal(-3, arithmetic.SubtractOperands(new Int32Value(4), new Int32Value(7), true, false).ToInt32());
     }
 
-    /// <summary>Multiplication of integers of two widths.</summary>
+    /// <summary>Multiplication of integers, and of two floats in float.</summary>
     [Fact]
     public void Multiplies()
     {
         Assert.Equal(42L, arithmetic.MultiplyOperands(new Int64Value(6), new Int32Value(7), true, false).ToInt64());
+        Assert.Equal(TypeCode.Single, arithmetic.MultiplyOperands(new SingleValue(1.5f), new SingleValue(2f), false, false).GetValueTypeCode());
     }
 
     /// <summary>Division of integers, and of an integer by a float.</summary>
