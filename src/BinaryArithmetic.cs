@@ -276,9 +276,8 @@ public partial class BinaryArithmetic
                     var leftValue = leftOperand.ToSingle(); //  Get the left expression's value.
                     var rightOperand = isUnsigned ? right.ToUnsigned() : right;
                     var rightValue = rightOperand.ToSingle(); //  Get the right expression's value.
-                    float product = leftValue * rightValue;
 
-                    return new SingleValue(product);
+                    return new SingleValue(leftValue * rightValue);
                 }
             case TypeCode.Double:
                 {
